@@ -37,6 +37,7 @@ public class PlayerWave : MonoBehaviour
         if (other.gameObject.tag == "Red Enemy" && isRed == true)
         {
             var enemyRb = other.gameObject.GetComponent<Rigidbody2D>();
+            other.gameObject.GetComponent<EnemyScript>().enabled = false;
             enemyRb.velocity = myRb.velocity;
         }
 
