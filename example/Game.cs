@@ -31,9 +31,11 @@ public static class Game
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             bool counted = words.Length > 0 && int.TryParse(words[0], out frames);
             var keys = words.Skip(counted ? 1 : 0).ToArray();
-            if (words.Length == 1 && Click(words[0])) { }
-            else if (keys.All(k => Enum.IsDefined(typeof(KeyCode), k))) PlayerLoop.Run(counted ? frames : 1, keys.Select(Enum.Parse<KeyCode>).ToArray());
-            else Console.WriteLine("no such button or key: " + line);
+            if (words.Length != 1 || !Click(words[0]))
+            {
+                if (keys.All(k => Enum.IsDefined(typeof(KeyCode), k))) PlayerLoop.Run(counted ? frames : 1, keys.Select(Enum.Parse<KeyCode>).ToArray());
+                else Console.WriteLine("no such button or key: " + line);
+            }
             Console.WriteLine(Status());
         }
     }
