@@ -35,6 +35,12 @@ public class PlayerController : MonoBehaviour
         // example, 98 + 5 = 103 becomes 100 before the ready check below.
         count = Mathf.Clamp(count, 0f, 100f);
         anim.SetBool("isReady", beatReady);
+        // While the pause menu holds time at zero, the player neither turns nor fires.
+        if (Time.timeScale == 0f)
+        {
+            return;
+        }
+
         if (Input.GetKey(KeyCode.LeftArrow))
         {
             // Turns 5 degrees per frame, so turn speed depends on frame rate.

@@ -76,8 +76,10 @@ public class GameTests
         Assert.True(pause.isPaused && pause.pauseMenuCanvas.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         string timer = Find<Score>().timerText.text;
-        PlayerLoop.Run(30);
+        PlayerLoop.Run(30, KeyCode.LeftArrow, KeyCode.W);
         Assert.Equal(timer, Find<Score>().timerText.text);
+        Assert.Equal(0f, Player.transform.up.x);
+        Assert.Equal(0, Alive("Wave"));
         PlayerLoop.Run(1, KeyCode.Escape);
         Assert.False(pause.isPaused);
         PlayerLoop.Run(1, KeyCode.Escape);
