@@ -8,8 +8,8 @@ public class VertEnemyGenerator : MonoBehaviour
     public float generateTime;
     public int count;
     private Rigidbody2D myRb;
-    private bool isUp;
-    private bool isDown = true;
+    private bool isDown;
+    private bool isUp = true;
 
     public float speed = 5f;
     // Start is called before the first frame update
@@ -43,27 +43,27 @@ public class VertEnemyGenerator : MonoBehaviour
             count = 0;
         }
 
-        if (isUp)
+        if (isDown)
         {
             myRb.velocity = new Vector3(0f, -speed, 0f);
         }
 
-        if (isDown)
+        if (isUp)
         {
             myRb.velocity = new Vector3(0f, speed, 0f);
         }
 
-        // isDown drives upward motion and isUp downward motion, and they swap at y = ±4.5.
+        // Direction flips at y = ±4.5, so the generator sweeps up and down across that span.
         if (transform.position.y >= 4.5f)
         {
-            isDown = false;
-            isUp = true;
+            isUp = false;
+            isDown = true;
         }
 
         if (transform.position.y <= -4.5f)
         {
-            isUp = false;
-            isDown = true;
+            isDown = false;
+            isUp = true;
         }
     }
 }
